@@ -148,11 +148,13 @@ public static class Scene
 			foreach (var key in words[1..^1]) Press(key, true);
 			Play(seconds, () => false);
 			foreach (var key in words[1..^1]) Press(key, false);
-		} else if (words[0] == "walk" && words.Length == 2 && GameObject.Find(words[1]) != null) {
-			Walk(GameObject.Find(words[1]));
 		} else if (words[0] == "walk" && words.Length == 2) {
-			Engine.Say("no object named " + words[1]);
-			return;
+			var target = GameObject.Find(words[1]);
+			if (target == null) {
+				Engine.Say("no object named " + words[1]);
+				return;
+			}
+			Walk(target);
 		} else {
 			Engine.Say("unknown command: " + line);
 			return;

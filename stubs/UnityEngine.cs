@@ -347,7 +347,7 @@ namespace UnityEngine
 	{
 		public float mass = 1f, drag;
 		public bool isKinematic;
-		public Vector2 velocity;
+		Vector2 velocity;
 		Vector2? moveTo;
 
 		public Vector2 position { get => transform.position; set => transform.position = value; }
