@@ -101,11 +101,12 @@ namespace UnityEngine
 		static void Collide()
 		{
 			var colliders = Components<CircleCollider2D>();
+			var onBody = colliders.Select(c => c.GetComponent<Rigidbody2D>() != null).ToArray();
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					var a = colliders[i];
 					var b = colliders[j];
-					if (a.gameObject == b.gameObject || a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) continue;
+					if (a.gameObject == b.gameObject || !onBody[i] && !onBody[j]) continue;
 					if (Vector3.Distance((Vector2)a.transform.position, (Vector2)b.transform.position) >= a.radius + b.radius) {
 						touching.Remove((a, b));
 					} else if (touching.Add((a, b))) {
