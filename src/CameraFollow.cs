@@ -15,8 +15,8 @@ public class CameraFollow : MonoBehaviour
 	{
 		if (target) {
 			// speed is the fraction of the remaining distance covered each frame; 0.1 closes 10%
-			// of the gap per frame, and 1 snaps straight to the target.
-			transform.position = Vector3.Lerp (transform.position, target.position, speed) + new Vector3 (0f, 0f, -10f);
+			// of the gap per frame, and 1 snaps straight to its place 10 behind the target.
+			transform.position = Vector3.Lerp (transform.position, target.position + new Vector3 (0f, 0f, -10f), speed);
 		}
 	}
 }

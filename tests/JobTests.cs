@@ -245,6 +245,7 @@ public class JobTests
 		var player = Scene.player.transform.position;
 		Assert.Equal(player.x, Camera.main.transform.position.x, 2);
 		Assert.Equal(player.y, Camera.main.transform.position.y, 2);
+		Assert.Equal(player.z - 10f, Camera.main.transform.position.z, 2);
 		Assert.True(player.x > 3f);
 	}
 
